@@ -1,0 +1,11 @@
+namespace DrasaBex
+{
+    /// <summary>
+    /// The enum is int-backed, so it crosses native calls as 4 bytes.
+    /// </summary>
+    public enum CCStatus
+    {
+        DISABLED = 0,
+        ENABLED = 1
+    }
+}
