@@ -28,13 +28,13 @@ namespace DrasaBex
         /// </summary>
         public struct TimerType
         {
-            private UInt64 TotRunTime;
-            private UInt64 TotSuspTime;
-            private UInt64 TotHeatTime;
-            private UInt64 RunTime40_60;
-            private UInt64 RunTime60_70;
-            private UInt64 RunTime70_80;
-            private UInt64 Above80RunTime;
+            public UInt64 TotRunTime;
+            public UInt64 TotSuspTime;
+            public UInt64 TotHeatTime;
+            public UInt64 RunTime40_60;
+            public UInt64 RunTime60_70;
+            public UInt64 RunTime70_80;
+            public UInt64 Above80RunTime;
         };
 
         [DllImport("CCAux2.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
@@ -165,7 +165,10 @@ namespace DrasaBex
             TELEMATICS_WLAN_NOT_AVAILABLE,
             TELEMATICS_BT_NOT_AVAILABLE,
             TELEMATICS_GPS_NOT_AVAILABLE,
-            MEM_ALLOC_FAIL
+            MEM_ALLOC_FAIL,
+            OK = SUCCESS,
+            ERR_NO_ERROR = SUCCESS,
+            NO_ERR = SUCCESS
         };
 
         /// <summary>

@@ -6,6 +6,8 @@ namespace DrasaBex
     public enum CCStatus
     {
         DISABLED = 0,
-        ENABLED = 1
+        ENABLED = 1,
+        OFF = 0,
+        ON = 1
     }
 }

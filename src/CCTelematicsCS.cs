@@ -13,23 +13,11 @@ namespace DrasaBex
 {
     /// \addtogroup C#_Functions C#
     /// @{
-    public enum CCStatus : byte
-    {
-        /// <summary>
-        /// Off
-        /// </summary>
-        OFF = 0,
-        /// <summary>
-        /// On
-        /// </summary>
-        ON = 1
-    }
-
     /// <summary>
-    /// Every radio and the GPS are driven through one native handle. CCStatus, declared above, is
-    /// byte-backed with OFF = 0 and ON = 1. It crosses the native boundary as a single byte and is
-    /// shared by the power and telematics wrappers, so its size and values must stay in step with
-    /// the native library.
+    /// Every radio and the GPS are driven through one native handle. CCStatus, declared in
+    /// CCStatus.cs, is int-backed with OFF = 0 and ON = 1. It crosses the native boundary as four
+    /// bytes and is shared by the power and telematics wrappers, so its size and values must stay
+    /// in step with the native library.
     /// </summary>
     public class CCTelematicsCS : IDisposable
     {
@@ -325,7 +313,7 @@ namespace DrasaBex
         /// <remarks>supported by: CX303</remarks>
         public CCAuxErrorCS.eErr setGPRSPowerStatus(CCStatus status)
         {
-            // The value is passed as one byte with no check here. A value cast to CCStatus other
+            // The value is passed as a 4-byte int with no check here. A value cast to CCStatus other
             // than 0 or 1 reaches the native side unchanged.
             return CCTelematicsCS.Telematics_setGPRSPowerStatus(m_pObject,status);
         }

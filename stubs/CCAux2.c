@@ -1,0 +1,143 @@
+/*
+ * Stand-in for the unit's native library CCAux2.dll and for the unit's hardware, which do not
+ * exist on these machines (see README.md). It is not the real library: the unit is a table of
+ * key=value text, filled from the file that the environment variable CCAUX2_UNIT names; a getter
+ * reads its value, a setter stores its arguments under its getter's key.
+ * Built by stubs/CCAux2.targets: gcc -shared -fPIC -o libCCAux2.so stubs/CCAux2.c
+ */
+#include <stdarg.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+enum { SUCCESS, OPEN_FAILED, NOT_SUPPORTED, BUFFER_SIZE_ERROR = 6, INVALID_PARAMETER = 9 };
+
+static const char *errNames[] = {
+    "SUCCESS", "OPEN_FAILED", "NOT_SUPPORTED", "UNKNOWN_FEATURE", "DATATYPE_MISMATCH",
+    "CODE_NOT_EXIST", "BUFFER_SIZE_ERROR", "IOCTRL_FAIL", "INVALID_DATA", "INVALID_PARAMETER",
+    "CREATE_THREAD_ERROR", "IN_PROGRESS", "CHECKSUM", "INIT_FAILED", "VERIFY_FAILED",
+    "DEVICE_READ_DATA_FAILED", "DEVICE_WRITE_DATA_FAILED", "COMMAND_FAILED", "EEPROM_ERROR",
+    "JIDA_TEMP_ERROR", "AVERAGE_CALC_STARTED", "NOT_RUNNING", "I2C_EXPANDER_READ_FAILED",
+    "I2C_EXPANDER_WRITE_FAILED", "I2C_EXPANDER_INIT_FAILED", "NEWER_SS_VERSION_REQUIRED",
+    "NEWER_FPGA_VERSION_REQUIRED", "NEWER_FRONT_VERSION_REQUIRED", "TELEMATICS_GPRS_NOT_AVAILABLE",
+    "TELEMATICS_WLAN_NOT_AVAILABLE", "TELEMATICS_BT_NOT_AVAILABLE", "TELEMATICS_GPS_NOT_AVAILABLE",
+    "MEM_ALLOC_FAIL"
+};
+
+/* ---- the unit: one table of key=value text per process ---- */
+
+static struct { char *key, *val; } *table;
+static int entries, loaded;
+
+static char **find(const char *key)
+{
+    for (int i = 0; i < entries; i++)
+        if (!strcmp(table[i].key, key)) return &table[i].val;
+    return NULL;
+}
+
+static void store(const char *key, const char *val)
+{
+    char **v = find(key);
+    if (v) { free(*v); *v = strdup(val); return; }
+    table = realloc(table, (entries + 1) * sizeof *table);
+    table[entries].key = strdup(key);
+    table[entries++].val = strdup(val);
+}
+
+static void load(void)
+{
+    const char *path = getenv("CCAUX2_UNIT");
+    char line[1024];
+    FILE *f;
+    loaded = 1;
+    if (!path || !(f = fopen(path, "r"))) return;
+    while (fgets(line, sizeof line, f)) {
+        char *eq;
+        line[strcspn(line, "\r\n")] = 0;
+        if (line[0] == '#' || !(eq = strchr(line, '='))) continue;
+        *eq = 0;
+        store(line, eq + 1);
+    }
+    fclose(f);
+}
+
+/* The key of a value picked by an argument: "Adc_getVoltage" and 1 give "Adc_getVoltage.1". */
+static const char *key(const char *name, unsigned int arg)
+{
+    static char buf[128];
+    snprintf(buf, sizeof buf, "%s.%u", name, arg);
+    return buf;
+}
+
+/* Reads the outs from the value of key with sscanf's format; NOT_SUPPORTED where it has none. */
+static int scan(const char *key, const char *format, ...)
+{
+    char **v = find(key);
+    va_list ap;
+    if (!v) return NOT_SUPPORTED;
+    va_start(ap, format);
+    vsscanf(*v, format, ap);
+    va_end(ap);
+    return SUCCESS;
+}
+
+/* Stores the arguments, printed with format, as the value of key. */
+static int put(const char *key, const char *format, ...)
+{
+    char val[256];
+    va_list ap;
+    va_start(ap, format);
+    vsnprintf(val, sizeof val, format, ap);
+    va_end(ap);
+    store(key, val);
+    return SUCCESS;
+}
+
+/* Copies the string value of key and its terminating 0 into buff of len bytes. */
+static int text(const char *key, char *buff, int len)
+{
+    char **v = find(key);
+    if (!v) return NOT_SUPPORTED;
+    if ((int)strlen(*v) + 1 > len) return BUFFER_SIZE_ERROR;
+    strcpy(buff, *v);
+    return SUCCESS;
+}
+
+static void *handle(void)
+{
+    if (!loaded) load();
+    return malloc(1);
+}
+
+char *GetErrorStringA(int err)
+{
+    int known = err >= 0 && err < (int)(sizeof errNames / sizeof *errNames);
+    return strdup(known ? errNames[err] : "");
+}
+
+/* ---- the parts ---- */
+
+#define PART(part) \
+    void *Get##part(void) { return handle(); } \
+    int part##_release(void *p) { free(p); return SUCCESS; }
+
+PART(About)
+PART(AuxVersion)
+PART(Adc)
+PART(DigIO)
+PART(Smart)
+PART(Diagnostic)
+PART(Buzzer)
+PART(CanSetting)
+PART(Config)
+PART(FrontLED)
+PART(Lightsensor)
+PART(Power)
+PART(Telematics)
+PART(TouchScreen)
+PART(Video)
+PART(FirmwareUpgrade)
+
+void *GetBacklight(void) { return handle(); }
+void Backlight_release(void *p) { free(p); }
