@@ -116,6 +116,44 @@ char *GetErrorStringA(int err)
     return strdup(known ? errNames[err] : "");
 }
 
+/* ---- getters and setters ---- */
+
+/* A value's C type, its sscanf format and its printf format. */
+#define U8 unsigned char, "%hhu", "%hhu"
+#define U16 unsigned short, "%hu", "%hu"
+#define S16 short, "%hd", "%hd"
+#define INT int, "%d", "%d"
+#define U32 unsigned int, "%u", "%u"
+#define DBL double, "%lf", "%.17g"
+
+/* A getter of one value, its setter, and the two together, under the getter's export name. */
+#define GET(part, name, ...) GET_(part, name, __VA_ARGS__)
+#define GET_(part, name, T, sf, pf) \
+    int part##_get##name(void *p, T *a) { *a = 0; return scan(#part "_get" #name, sf, a); }
+#define SET(part, name, ...) SET_(part, name, __VA_ARGS__)
+#define SET_(part, name, T, sf, pf) \
+    int part##_set##name(void *p, T a) { return put(#part "_get" #name, pf, a); }
+#define PAIR(part, name, ...) GET(part, name, __VA_ARGS__) SET(part, name, __VA_ARGS__)
+
+/* The same for a value picked by an argument of type I: its key adds "." and the argument. */
+#define IGET(part, name, I, ...) IGET_(part, name, I, __VA_ARGS__)
+#define IGET_(part, name, I, T, sf, pf) \
+    int part##_get##name(void *p, I i, T *a) { *a = 0; return scan(key(#part "_get" #name, i), sf, a); }
+#define ISET(part, name, I, ...) ISET_(part, name, I, __VA_ARGS__)
+#define ISET_(part, name, I, T, sf, pf) \
+    int part##_set##name(void *p, I i, T a) { return put(key(#part "_get" #name, i), pf, a); }
+#define IPAIR(part, name, I, ...) IGET(part, name, I, __VA_ARGS__) ISET(part, name, I, __VA_ARGS__)
+
+/* A getter of four values of one type, read in order from one value, and its setter. */
+#define GET4(part, name, ...) GET4_(part, name, __VA_ARGS__)
+#define GET4_(part, name, T, sf, pf) \
+    int part##_get##name(void *p, T *a, T *b, T *c, T *d) \
+    { *a = *b = *c = *d = 0; return scan(#part "_get" #name, sf sf sf sf, a, b, c, d); }
+
+/* A string getter. */
+#define TEXT(part, name) \
+    int part##_get##name(void *p, char *buff, int len) { return text(#part "_get" #name, buff, len); }
+
 /* ---- the parts ---- */
 
 #define PART(part) \
@@ -141,3 +179,92 @@ PART(FirmwareUpgrade)
 
 void *GetBacklight(void) { return handle(); }
 void Backlight_release(void *p) { free(p); }
+
+/* ---- About ---- */
+
+TEXT(About, MainPCBSerial)
+TEXT(About, UnitSerial)
+TEXT(About, MainPCBArt)
+TEXT(About, MainManufacturingDate)
+TEXT(About, MainHWversion)
+TEXT(About, MainProdRev)
+TEXT(About, MainProdArtNr)
+TEXT(About, AddOnPCBSerial)
+TEXT(About, AddOnPCBArt)
+TEXT(About, AddOnManufacturingDate)
+TEXT(About, AddOnHWversion)
+GET(About, NrOfETHConnections, U8)
+GET(About, NrOfCANConnections, U8)
+GET(About, NrOfVideoConnections, U8)
+GET(About, NrOfUSBConnections, U8)
+GET(About, NrOfSerialConnections, U8)
+GET(About, NrOfDigIOConnections, U8)
+GET(About, IsDisplayAvailable, INT)
+GET(About, IsTouchScreenAvailable, INT)
+GET(About, IsWLANMounted, INT)
+GET(About, IsGPSMounted, INT)
+GET(About, IsGPRSMounted, INT)
+GET(About, IsBTMounted, INT)
+
+/* ---- AuxVersion: major minor release build ---- */
+
+GET4(AuxVersion, FPGAVersion, U8)
+GET4(AuxVersion, SSVersion, U8)
+GET4(AuxVersion, FrontVersion, U8)
+GET4(AuxVersion, CCAuxVersion, U8)
+GET4(AuxVersion, OSVersion, U8)
+GET4(AuxVersion, CCAuxDrvVersion, U8)
+
+/* ---- Adc, DigIO ---- */
+
+IGET(Adc, Voltage, unsigned int, DBL)
+GET(DigIO, DigIO, U8)
+
+/* ---- Smart: the initial times are seconds since 1970 ---- */
+
+GET(Smart, RemainingLifeTime, U8)
+GET(Smart, RemainingLifeTime2, U8)
+TEXT(Smart, DeviceSerial)
+TEXT(Smart, DeviceSerial2)
+GET(Smart, InitialTime, INT)
+GET(Smart, InitialTime2, INT)
+
+/* ---- Diagnostic ---- */
+
+typedef struct {
+    unsigned long long TotRunTime, TotSuspTime, TotHeatTime, RunTime40_60, RunTime60_70,
+        RunTime70_80, Above80RunTime;
+} TimerType;
+
+GET(Diagnostic, SSTemp, S16)
+GET(Diagnostic, PCBTemp, S16)
+GET(Diagnostic, StartupReason, S16)
+GET(Diagnostic, ShutDownReason, S16)
+GET(Diagnostic, HwErrorStatus, S16)
+GET(Diagnostic, PowerCycles, U16)
+
+/* Diagnostic_getPMTemp.<index> holds "temperature sensorType". */
+int Diagnostic_getPMTemp(void *p, unsigned char index, short *temperature, unsigned int *jst)
+{
+    *temperature = 0;
+    *jst = 0;
+    return scan(key("Diagnostic_getPMTemp", index), "%hd%u", temperature, jst);
+}
+
+int Diagnostic_getTimer(void *p, TimerType *t)
+{
+    memset(t, 0, sizeof *t);
+    return scan("Diagnostic_getTimer", "%llu%llu%llu%llu%llu%llu%llu", &t->TotRunTime, &t->TotSuspTime,
+                &t->TotHeatTime, &t->RunTime40_60, &t->RunTime60_70, &t->RunTime70_80, &t->Above80RunTime);
+}
+
+int Diagnostic_getMinMaxTemp(void *p, short *minTemp, short *maxTemp)
+{
+    *minTemp = *maxTemp = 0;
+    return scan("Diagnostic_getMinMaxTemp", "%hd%hd", minTemp, maxTemp);
+}
+
+int Diagnostic_clearHwErrorStatus(void *p)
+{
+    return put("Diagnostic_getHwErrorStatus", "0");
+}
