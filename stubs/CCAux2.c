@@ -9,8 +9,9 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 
-enum { SUCCESS, OPEN_FAILED, NOT_SUPPORTED, BUFFER_SIZE_ERROR = 6, INVALID_PARAMETER = 9 };
+enum { SUCCESS, OPEN_FAILED, NOT_SUPPORTED, BUFFER_SIZE_ERROR = 6, INVALID_PARAMETER = 9, NOT_RUNNING = 21 };
 
 static const char *errNames[] = {
     "SUCCESS", "OPEN_FAILED", "NOT_SUPPORTED", "UNKNOWN_FEATURE", "DATATYPE_MISMATCH",
@@ -150,6 +151,19 @@ char *GetErrorStringA(int err)
     int part##_get##name(void *p, T *a, T *b, T *c, T *d) \
     { *a = *b = *c = *d = 0; return scan(#part "_get" #name, sf sf sf sf, a, b, c, d); }
 
+#define SET4(part, name, ...) SET4_(part, name, __VA_ARGS__)
+#define SET4_(part, name, T, sf, pf) \
+    int part##_set##name(void *p, T a, T b, T c, T d) \
+    { return put(#part "_get" #name, pf " " pf " " pf " " pf, a, b, c, d); }
+#define PAIR4(part, name, ...) GET4(part, name, __VA_ARGS__) SET4(part, name, __VA_ARGS__)
+
+/* The same for three values. */
+#define PAIR3(part, name, ...) PAIR3_(part, name, __VA_ARGS__)
+#define PAIR3_(part, name, T, sf, pf) \
+    int part##_get##name(void *p, T *a, T *b, T *c) \
+    { *a = *b = *c = 0; return scan(#part "_get" #name, sf sf sf, a, b, c); } \
+    int part##_set##name(void *p, T a, T b, T c) { return put(#part "_get" #name, pf " " pf " " pf, a, b, c); }
+
 /* A string getter. */
 #define TEXT(part, name) \
     int part##_get##name(void *p, char *buff, int len) { return text(#part "_get" #name, buff, len); }
@@ -268,3 +282,175 @@ int Diagnostic_clearHwErrorStatus(void *p)
 {
     return put("Diagnostic_getHwErrorStatus", "0");
 }
+
+/* ---- Backlight ---- */
+
+PAIR(Backlight, Intensity, U8)
+GET(Backlight, Status, U8)
+GET(Backlight, AutomaticBLStatus, U8)
+PAIR4(Backlight, AutomaticBLFilter, U32)
+PAIR(Backlight, LedDimming, INT)
+
+int Backlight_startAutomaticBL(void *p) { return put("Backlight_getAutomaticBLStatus", "1"); }
+int Backlight_stopAutomaticBL(void *p) { return put("Backlight_getAutomaticBLStatus", "0"); }
+
+/* Backlight_getAutomaticBLParams holds "soft k"; the setter replaces soft and keeps k. */
+int Backlight_getAutomaticBLParams(void *p, int *soft, double *k)
+{
+    *soft = 0;
+    *k = 0;
+    return scan("Backlight_getAutomaticBLParams", "%d%lf", soft, k);
+}
+
+int Backlight_setAutomaticBLParams(void *p, int soft)
+{
+    int old;
+    double k;
+    Backlight_getAutomaticBLParams(p, &old, &k);
+    return put("Backlight_getAutomaticBLParams", "%d %.17g", soft, k);
+}
+
+/* ---- Buzzer ---- */
+
+PAIR(Buzzer, Frequency, U16)
+PAIR(Buzzer, Volume, U16)
+PAIR(Buzzer, Trigger, INT)
+
+int Buzzer_buzze(void *p, int time, int blocking)
+{
+    struct timespec t = { time / 1000, time % 1000 * 1000000L };
+    if (time < 0) return INVALID_PARAMETER;
+    if (blocking) nanosleep(&t, NULL);
+    return SUCCESS;
+}
+
+/* ---- CanSetting: per net ---- */
+
+IPAIR(CanSetting, Baudrate, unsigned char, U16)
+IPAIR(CanSetting, FrameType, unsigned char, U32)
+
+/* ---- Config ---- */
+
+GET(Config, StartupTriggerConfig, INT)
+PAIR(Config, FrontBtnTrigTime, U16)
+PAIR(Config, ExtOnOffSigTrigTime, U16)
+PAIR(Config, CanStartupPowerConfig, INT)
+PAIR(Config, VideoStartupPowerConfig, U8)
+PAIR(Config, ExtFanStartupPowerConfig, INT)
+PAIR(Config, StartupVoltageConfig, DBL)
+PAIR(Config, HeatingTempLimit, S16)
+PAIR(Config, PowerOnStartup, INT)
+PAIR(Config, LongButtonPressAction, U32)
+PAIR(Config, OnOffSigAction, U32)
+PAIR(Config, ShortButtonPressAction, U32)
+
+/* Front button 1, on/off signal 2, both 3. */
+int Config_setStartupTriggerConfig(void *p, int conf)
+{
+    if (conf < 1 || conf > 3) return INVALID_PARAMETER;
+    return put("Config_getStartupTriggerConfig", "%d", conf);
+}
+
+int Config_getSuspendMaxTime(void *p, int *status, unsigned short *maxTime)
+{
+    *status = 0;
+    *maxTime = 0;
+    return scan("Config_getSuspendMaxTime", "%d%hu", status, maxTime);
+}
+
+int Config_setSuspendMaxTime(void *p, int status, unsigned short maxTime)
+{
+    return put("Config_getSuspendMaxTime", "%d %hu", status, maxTime);
+}
+
+/* ---- FrontLED ---- */
+
+PAIR(FrontLED, OnTime, U8)
+PAIR(FrontLED, OffTime, U8)
+PAIR(FrontLED, IdleTime, U8)
+PAIR(FrontLED, NrOfPulses, U8)
+PAIR3(FrontLED, Color, U8)
+PAIR(FrontLED, StandardColor, U32)
+PAIR(FrontLED, EnabledDuringStartup, INT)
+
+int FrontLED_getSignal(void *p, double *frequency, unsigned char *dutyCycle)
+{
+    *frequency = 0;
+    *dutyCycle = 0;
+    return scan("FrontLED_getSignal", "%lf%hhu", frequency, dutyCycle);
+}
+
+/* The duty cycle is a percentage. */
+int FrontLED_setSignal(void *p, double frequency, unsigned char dutyCycle)
+{
+    if (dutyCycle > 100) return INVALID_PARAMETER;
+    return put("FrontLED_getSignal", "%.17g %hhu", frequency, dutyCycle);
+}
+
+int FrontLED_setOff(void *p) { return put("FrontLED_getColor", "0 0 0"); }
+
+/* ---- Lightsensor: Lightsensor_getIlluminance holds "lux ch0 ch1" ---- */
+
+static int averaging;
+
+PAIR(Lightsensor, OperatingRange, U32)
+
+int Lightsensor_getIlluminance(void *p, unsigned short *value, unsigned char *ch0, unsigned char *ch1)
+{
+    *value = 0;
+    *ch0 = *ch1 = 0;
+    return scan("Lightsensor_getIlluminance", "%hu%hhu%hhu", value, ch0, ch1);
+}
+
+int Lightsensor_startAverageCalc(void *p, unsigned long long averageWndSize, unsigned long long rejectWndSize,
+                                 unsigned long long rejectDeltaInLux, unsigned int mode)
+{
+    averaging = 1;
+    return SUCCESS;
+}
+
+int Lightsensor_stopAverageCalc(void *p)
+{
+    if (!averaging) return NOT_RUNNING;
+    averaging = 0;
+    return SUCCESS;
+}
+
+/* While the average calculation runs, the average is the current lux. */
+int Lightsensor_getAverageIlluminance(void *p, unsigned short *value)
+{
+    unsigned char ch0, ch1;
+    *value = 0;
+    if (!averaging) return NOT_RUNNING;
+    return Lightsensor_getIlluminance(p, value, &ch0, &ch1);
+}
+
+/* ---- Power ---- */
+
+PAIR(Power, BLPowerStatus, INT)
+PAIR(Power, CanPowerStatus, INT)
+PAIR(Power, VideoPowerStatus, U8)
+PAIR(Power, ExtFanPowerStatus, INT)
+GET(Power, ButtonPowerTransitionStatus, U32)
+
+/* Clears the button transition to BPTS_No_Change. */
+int Power_ackPowerRequest(void *p) { return put("Power_getButtonPowerTransitionStatus", "0"); }
+
+/* ---- Telematics ---- */
+
+GET(Telematics, TelematicsAvailable, INT)
+PAIR(Telematics, GPRSPowerStatus, INT)
+PAIR(Telematics, GPRSStartUpPowerStatus, INT)
+PAIR(Telematics, WLANPowerStatus, INT)
+PAIR(Telematics, WLANStartUpPowerStatus, INT)
+PAIR(Telematics, BTPowerStatus, INT)
+PAIR(Telematics, BTStartUpPowerStatus, INT)
+PAIR(Telematics, GPSPowerStatus, INT)
+PAIR(Telematics, GPSStartUpPowerStatus, INT)
+GET(Telematics, GPSAntennaStatus, INT)
+
+/* ---- TouchScreen: advanced settings per parameter ---- */
+
+PAIR(TouchScreen, Mode, U32)
+PAIR(TouchScreen, MouseRightClickTime, U16)
+IPAIR(TouchScreen, AdvancedSetting, unsigned int, U16)
