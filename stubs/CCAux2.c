@@ -11,7 +11,10 @@
 #include <string.h>
 #include <time.h>
 
-enum { SUCCESS, OPEN_FAILED, NOT_SUPPORTED, BUFFER_SIZE_ERROR = 6, INVALID_PARAMETER = 9, NOT_RUNNING = 21 };
+enum {
+    SUCCESS, OPEN_FAILED, NOT_SUPPORTED, BUFFER_SIZE_ERROR = 6, INVALID_PARAMETER = 9, VERIFY_FAILED = 14,
+    NOT_RUNNING = 21, MEM_ALLOC_FAIL = 32
+};
 
 static const char *errNames[] = {
     "SUCCESS", "OPEN_FAILED", "NOT_SUPPORTED", "UNKNOWN_FEATURE", "DATATYPE_MISMATCH",
@@ -126,6 +129,7 @@ char *GetErrorStringA(int err)
 #define INT int, "%d", "%d"
 #define U32 unsigned int, "%u", "%u"
 #define DBL double, "%lf", "%.17g"
+#define FLT float, "%f", "%.9g"
 
 /* A getter of one value, its setter, and the two together, under the getter's export name. */
 #define GET(part, name, ...) GET_(part, name, __VA_ARGS__)
@@ -454,3 +458,205 @@ GET(Telematics, GPSAntennaStatus, INT)
 PAIR(TouchScreen, Mode, U32)
 PAIR(TouchScreen, MouseRightClickTime, U16)
 IPAIR(TouchScreen, AdvancedSetting, unsigned int, U16)
+
+/* ---- Video: the stand-in has no window and no camera, so its frames are black ---- */
+
+PAIR(Video, DeInterlaceMode, INT)
+PAIR(Video, Mirroring, INT)
+PAIR(Video, ActiveChannel, INT)
+PAIR3(Video, ColorKeys, U8)
+PAIR4(Video, VideoArea, U16)
+GET(Video, VideoStandard, INT)
+GET(Video, Status, U8)
+IPAIR(Video, DecoderReg, unsigned char, U8)
+PAIR4(Video, Cropping, U8)
+
+/* Up to five set-top boxes, 0 to 4. */
+int Video_init(void *p, unsigned char deviceNr) { return deviceNr > 4 ? INVALID_PARAMETER : SUCCESS; }
+int Video_showVideo(void *p, int show) { return SUCCESS; }
+int Video_activateSnapshot(void *p, int activate) { return SUCCESS; }
+int Video_minimize(void *p) { return SUCCESS; }
+int Video_restore(void *p) { return SUCCESS; }
+
+int Video_getScaling(void *p, float *x, float *y)
+{
+    *x = *y = 0;
+    return scan("Video_getScaling", "%f%f", x, y);
+}
+
+int Video_setScaling(void *p, float x, float y)
+{
+    if (x < 0.25f || x >= 1 || y < 0.25f || y >= 1) return INVALID_PARAMETER;
+    return put("Video_getScaling", "%.9g %.9g", x, y);
+}
+
+/* STD_M_J_NTSC (0), STD_M_PAL (2) and STD_NTSC (4) have 480 lines at 29.97 frames a second. */
+int Video_getRawImage(void *p, unsigned short *width, unsigned short *height, float *frameRate)
+{
+    int standard, err = Video_getVideoStandard(p, &standard);
+    int lines480 = standard == 0 || standard == 2 || standard == 4;
+    *width = *height = 0;
+    *frameRate = 0;
+    if (err) return err;
+    *width = 720;
+    *height = lines480 ? 480 : 576;
+    *frameRate = lines480 ? 29.97f : 25;
+    return SUCCESS;
+}
+
+static void le(unsigned char *at, unsigned int value, int bytes)
+{
+    for (int i = 0; i < bytes; i++) at[i] = value >> (8 * i);
+}
+
+/* A zeroed (black) 24-bit bottom-up BMP of width x height in memory from malloc. */
+static unsigned char *bmp(int width, int height, unsigned int *size)
+{
+    unsigned int row = (width * 3 + 3) & ~3u;
+    unsigned char *b;
+    *size = 54 + row * height;
+    if (!(b = calloc(*size, 1))) return NULL;
+    b[0] = 'B';
+    b[1] = 'M';
+    le(b + 2, *size, 4);
+    le(b + 10, 54, 4);
+    le(b + 14, 40, 4);
+    le(b + 18, width, 4);
+    le(b + 22, height, 4);
+    le(b + 26, 1, 2);
+    le(b + 28, 24, 2);
+    le(b + 34, row * height, 4);
+    return b;
+}
+
+int Video_takeSnapshot(void *p, const char *path, int bInterlaced)
+{
+    unsigned short width, height;
+    unsigned int size;
+    float rate;
+    unsigned char *b;
+    FILE *f;
+    int err = Video_getRawImage(p, &width, &height, &rate);
+    if (err) return err;
+    if (!(f = fopen(path, "wb"))) return OPEN_FAILED;
+    if (!(b = bmp(width, height, &size))) { fclose(f); return MEM_ALLOC_FAIL; }
+    fwrite(b, 1, size, f);
+    fclose(f);
+    free(b);
+    return SUCCESS;
+}
+
+/* One YUYV 4:2:2 frame: Y0 U Y1 V for each two pixels; black is Y 16, U and V 128. */
+int Video_takeSnapshotRaw(void *p, unsigned char *rawImgBuffer, unsigned int rawImgBufSize, int bInterlaced)
+{
+    unsigned short width, height;
+    float rate;
+    int err = Video_getRawImage(p, &width, &height, &rate);
+    if (err) return err;
+    if (rawImgBufSize < (unsigned int)width * height * 2) return BUFFER_SIZE_ERROR;
+    for (unsigned int i = 0; i < (unsigned int)width * height * 2; i++) rawImgBuffer[i] = i % 2 ? 128 : 16;
+    return SUCCESS;
+}
+
+int Video_takeSnapshotBmp(void *p, unsigned char **bmpBuffer, unsigned int *bmpBufSize, int bInterlaced, int bNTSCFormat)
+{
+    *bmpBuffer = bmp(720, bNTSCFormat ? 480 : 576, bmpBufSize);
+    return *bmpBuffer ? SUCCESS : MEM_ALLOC_FAIL;
+}
+
+static unsigned char clip(int v) { return v < 0 ? 0 : v > 255 ? 255 : v; }
+
+/* Converts the caller's YUYV frame to a BMP, BT.601: the frame's top row is the BMP's last. */
+int Video_createBitmap(void *p, unsigned char **bmpBuffer, unsigned int *bmpBufSize, const unsigned char *raw,
+                       unsigned int rawImgBufSize, int bInterlaced, int bNTSCFormat)
+{
+    int width = 720, height = bNTSCFormat ? 480 : 576;
+    unsigned int row = (width * 3 + 3) & ~3u;
+    unsigned char *b;
+    *bmpBuffer = NULL;
+    *bmpBufSize = 0;
+    if (rawImgBufSize < (unsigned int)width * height * 2) return BUFFER_SIZE_ERROR;
+    if (!(b = bmp(width, height, bmpBufSize))) return MEM_ALLOC_FAIL;
+    for (int y = 0; y < height; y++)
+        for (int x = 0; x < width; x++) {
+            const unsigned char *yuyv = raw + (y * width + (x & ~1)) * 2;
+            int c = yuyv[x & 1 ? 2 : 0] - 16, d = yuyv[1] - 128, e = yuyv[3] - 128;
+            unsigned char *px = b + 54 + (height - 1 - y) * row + x * 3;
+            px[0] = clip((298 * c + 516 * d + 128) >> 8);
+            px[1] = clip((298 * c - 100 * d - 208 * e + 128) >> 8);
+            px[2] = clip((298 * c + 409 * e + 128) >> 8);
+        }
+    *bmpBuffer = b;
+    return SUCCESS;
+}
+
+int Video_freeBmpBuffer(void *p, void *bmpBuffer)
+{
+    free(bmpBuffer);
+    return SUCCESS;
+}
+
+/* ---- FirmwareUpgrade: each part keeps the last image flashed into it ---- */
+
+enum { UPGRADE_INIT, UPGRADE_COMPLETE = 6, UPGRADE_COMPLETE_WITH_ERRORS };
+
+typedef struct { unsigned int currentAction; unsigned char percent; int errorCode; } UpgradeStatus;
+
+static UpgradeStatus upgradeStatus = { UPGRADE_INIT, 0, SUCCESS };
+static struct { char *data; long len; } flashed[3];
+
+/* Reads the whole file at path into *data; 0 where it cannot be opened. */
+static int readFile(const char *path, char **data, long *len)
+{
+    FILE *f = fopen(path, "rb");
+    if (!f) return 0;
+    fseek(f, 0, SEEK_END);
+    *len = ftell(f);
+    rewind(f);
+    *data = malloc(*len + 1);
+    *len = fread(*data, 1, *len, f);
+    fclose(f);
+    return 1;
+}
+
+static int upgrade(int part, const char *path)
+{
+    char *data;
+    long len;
+    if (!readFile(path, &data, &len)) return OPEN_FAILED;
+    free(flashed[part].data);
+    flashed[part].data = data;
+    flashed[part].len = len;
+    upgradeStatus = (UpgradeStatus){ UPGRADE_COMPLETE, 100, SUCCESS };
+    return SUCCESS;
+}
+
+static int verify(int part, const char *path, int blocking)
+{
+    char *data;
+    long len;
+    int same;
+    if (!readFile(path, &data, &len)) return OPEN_FAILED;
+    same = flashed[part].data && flashed[part].len == len && !memcmp(flashed[part].data, data, len);
+    free(data);
+    upgradeStatus = same ? (UpgradeStatus){ UPGRADE_COMPLETE, 100, SUCCESS }
+                         : (UpgradeStatus){ UPGRADE_COMPLETE_WITH_ERRORS, 100, VERIFY_FAILED };
+    return blocking ? upgradeStatus.errorCode : SUCCESS;
+}
+
+#define FIRMWARE(name, part) \
+    int FirmwareUpgrade_start##name##Upgrade(void *p, const char *path, int blocking) { return upgrade(part, path); } \
+    int FirmwareUpgrade_start##name##Verification(void *p, const char *path, int blocking) \
+    { return verify(part, path, blocking); }
+
+FIRMWARE(Fpga, 0)
+FIRMWARE(SS, 1)
+FIRMWARE(Front, 2)
+
+int FirmwareUpgrade_getUpgradeStatus(void *p, UpgradeStatus *status, int blocking)
+{
+    *status = upgradeStatus;
+    return SUCCESS;
+}
+
+int FirmwareUpgrade_shutDown(void *p) { return SUCCESS; }
