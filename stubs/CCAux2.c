@@ -129,7 +129,6 @@ char *GetErrorStringA(int err)
 #define INT int, "%d", "%d"
 #define U32 unsigned int, "%u", "%u"
 #define DBL double, "%lf", "%.17g"
-#define FLT float, "%f", "%.9g"
 
 /* A getter of one value, its setter, and the two together, under the getter's export name. */
 #define GET(part, name, ...) GET_(part, name, __VA_ARGS__)
