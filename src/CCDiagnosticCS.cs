@@ -172,12 +172,12 @@ namespace DrasaBex
         };
 
         /// <summary>
-        /// The returned text is marshalled with the default ANSI char set, which the A suffix of
-        /// the export name matches.
+        /// The returned text is the library's own constant ANSI string, which the A suffix of the
+        /// export name matches; it is copied and never freed here.
         /// </summary>
         [DllImport("CCAux2.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
-        private static extern string GetErrorStringA(eErr err);
+        private static extern IntPtr GetErrorStringA(eErr err);
 
-        public static string GetErrorString(eErr err) { return GetErrorStringA(err); }
+        public static string GetErrorString(eErr err) { return Marshal.PtrToStringAnsi(GetErrorStringA(err)); }
     }
 }

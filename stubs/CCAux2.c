@@ -114,10 +114,10 @@ static void *handle(void)
     return malloc(1);
 }
 
-char *GetErrorStringA(int err)
+const char *GetErrorStringA(int err)
 {
     int known = err >= 0 && err < (int)(sizeof errNames / sizeof *errNames);
-    return strdup(known ? errNames[err] : "");
+    return known ? errNames[err] : "";
 }
 
 /* ---- getters and setters ---- */
