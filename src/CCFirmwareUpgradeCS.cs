@@ -102,13 +102,12 @@ namespace DrasaBex
             // message box and reported as OPEN_FAILED. The message box blocks the calling thread.
             try
             {
-                // This builds a zero-terminated single-byte path. Example: "fw.rbf" has 6
-                // characters, giving 7 bytes with byte 6 set to 0. Characters outside 7-bit ASCII
-                // become '?'.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // This builds a zero-terminated path in the system's ANSI code page. Example:
+                // "fw.rbf" has 6 bytes, giving 7 bytes with byte 6 set to 0.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 // The byte array is pinned only while this call runs. With blocking false, the
                 // summary says the call returns without waiting; progress is then read through
                 // getUpgradeStatus.
@@ -148,11 +147,11 @@ namespace DrasaBex
         {
             try
             {
-                // Same zero-terminated ASCII conversion and error handling as startFpgaUpgrade.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // Same zero-terminated ANSI conversion and error handling as startFpgaUpgrade.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFpgaVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
@@ -187,11 +186,11 @@ namespace DrasaBex
         {
             try
             {
-                // Same zero-terminated ASCII conversion and error handling as startFpgaUpgrade.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // Same zero-terminated ANSI conversion and error handling as startFpgaUpgrade.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startSSUpgrade(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
@@ -226,11 +225,11 @@ namespace DrasaBex
         {
             try
             {
-                // Same zero-terminated ASCII conversion and error handling as startFpgaUpgrade.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // Same zero-terminated ANSI conversion and error handling as startFpgaUpgrade.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startSSVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
@@ -265,11 +264,11 @@ namespace DrasaBex
         {
             try
             {
-                // Same zero-terminated ASCII conversion and error handling as startFpgaUpgrade.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // Same zero-terminated ANSI conversion and error handling as startFpgaUpgrade.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontUpgrade(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
@@ -304,11 +303,11 @@ namespace DrasaBex
         {
             try
             {
-                // Same zero-terminated ASCII conversion and error handling as startFpgaUpgrade.
-                byte[] pathBytes = new byte[filename.Length + 1];
-                byte[] strBytes = Encoding.ASCII.GetBytes(filename);
-                pathBytes[filename.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, filename.Length);
+                // Same zero-terminated ANSI conversion and error handling as startFpgaUpgrade.
+                byte[] strBytes = Encoding.Default.GetBytes(filename);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)

@@ -430,14 +430,12 @@ namespace DrasaBex
             // until it is dismissed.
             try
             {
-                // This builds a zero-terminated single-byte string for the native char* parameter.
-                // Example: "C:\s.bmp" has 8 characters, giving 9 bytes with byte 8 set to 0.
-                byte[] pathBytes = new byte[path.Length + 1];
-                // ASCII encoding turns characters outside 7-bit ASCII into '?', so such paths
-                // reach the native library altered.
-                byte[] strBytes = Encoding.ASCII.GetBytes(path);
-                pathBytes[path.Length] = 0;
-                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, path.Length);
+                // This builds a zero-terminated string in the system's ANSI code page for the native
+                // char* parameter. Example: "C:\s.bmp" has 8 bytes, giving 9 bytes with byte 8 set to 0.
+                byte[] strBytes = Encoding.Default.GetBytes(path);
+                byte[] pathBytes = new byte[strBytes.Length + 1];
+                pathBytes[strBytes.Length] = 0;
+                Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 // The byte array is pinned only while this call runs.
                 return (CCAuxErrorCS.eErr)CCVideoCS.Video_takeSnapshot(m_pObject, pathBytes, bInterlaced);
             }

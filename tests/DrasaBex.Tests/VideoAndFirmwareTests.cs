@@ -98,6 +98,11 @@ namespace DrasaBex.Tests
                 Assert.Equal(NtscBmp, BitConverter.ToInt32(file, 2));
                 Assert.Equal(new[] { 720, 480 }, new[] { BitConverter.ToInt32(file, 18), BitConverter.ToInt32(file, 22) });
                 Assert.Equal(24, BitConverter.ToInt16(file, 28));
+
+                string accented = Path.Combine(Path.GetTempPath(), "drasabex-snapshot-\u00e9t\u00e9.bmp");
+                Assert.Equal(E.SUCCESS, video.takeSnapshot(accented, false));
+                Assert.Equal(NtscBmp, new FileInfo(accented).Length);
+                File.Delete(accented);
             }
         }
 
@@ -182,6 +187,12 @@ namespace DrasaBex.Tests
                     fw.getUpgradeStatus(out status, false);
                     Assert.Equal(CCFirmwareUpgradeCS.UpgradeAction.UPGRADE_COMPLETE_WITH_ERRORS, status.currentAction);
                     Assert.Equal(E.VERIFY_FAILED, status.errorCode);
+
+                    string accented = Path.Combine(Path.GetTempPath(), "drasabex-firmware-\u00e9t\u00e9.rbf");
+                    File.Copy(image, accented, true);
+                    Assert.Equal(E.SUCCESS, fw.startFpgaUpgrade(accented, true));
+                    Assert.Equal(E.SUCCESS, fw.startFpgaVerification(image, true));
+                    File.Delete(accented);
                     Assert.Equal(E.SUCCESS, fw.shutDown());
                 }
             }
