@@ -111,7 +111,7 @@ namespace DrasaBex
                 // The byte array is pinned only while this call runs. With blocking false, the
                 // summary says the call returns without waiting; progress is then read through
                 // getUpgradeStatus.
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFpgaUpgrade(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startFpgaUpgrade(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -132,7 +132,7 @@ namespace DrasaBex
         {
             // This returns NOT_SUPPORTED without calling the native library. The arguments are
             // ignored.
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace DrasaBex
                 byte[] pathBytes = new byte[strBytes.Length + 1];
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFpgaVerification(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startFpgaVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -171,7 +171,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr startFpgaVerification(char[] filename, bool blocking)
         {
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace DrasaBex
                 byte[] pathBytes = new byte[strBytes.Length + 1];
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startSSUpgrade(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startSSUpgrade(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -210,7 +210,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr startSSUpgrade(char[] filename, bool blocking)
         {
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace DrasaBex
                 byte[] pathBytes = new byte[strBytes.Length + 1];
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startSSVerification(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startSSVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -249,7 +249,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr startSSVerification(char[] filename, bool blocking)
         {
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace DrasaBex
                 byte[] pathBytes = new byte[strBytes.Length + 1];
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontUpgrade(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontUpgrade(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -288,7 +288,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr startFrontUpgrade(char[] filename, bool blocking)
         {
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace DrasaBex
                 byte[] pathBytes = new byte[strBytes.Length + 1];
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
-                return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontVerification(m_pObject, pathBytes, blocking);
+                return CCFirmwareUpgradeCS.FirmwareUpgrade_startFrontVerification(m_pObject, pathBytes, blocking);
             }
             catch (Exception e)
             {
@@ -327,7 +327,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr startFrontVerification(char[] filename, bool blocking)
         {
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
         
         /// <summary>
@@ -341,7 +341,7 @@ namespace DrasaBex
             // Poll this after a non-blocking start. A currentAction of UPGRADE_COMPLETE or
             // UPGRADE_COMPLETE_WITH_ERRORS marks the end of the sequence, and errorCode carries
             // the outcome.
-            return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_getUpgradeStatus(m_pObject, out status, blocking);
+            return CCFirmwareUpgradeCS.FirmwareUpgrade_getUpgradeStatus(m_pObject, out status, blocking);
         }
 
         ///<summary>
@@ -352,7 +352,7 @@ namespace DrasaBex
         ///<returns>The status of the call</returns>
         public CCAuxErrorCS.eErr shutDown()
         {
-            return (CCAuxErrorCS.eErr)CCFirmwareUpgradeCS.FirmwareUpgrade_shutDown(m_pObject);
+            return CCFirmwareUpgradeCS.FirmwareUpgrade_shutDown(m_pObject);
         }
         #endregion
 

@@ -6,7 +6,7 @@ namespace DrasaBex
 {
     /// <summary>
     /// Wraps one native video object from CCAux2.dll. Every public method forwards the handle in
-    /// m_pObject and casts the native return code to CCAuxErrorCS.eErr. Dispose releases the native
+    /// m_pObject and returns the native CCAuxErrorCS.eErr as is. Dispose releases the native
     /// object at once; otherwise the finalizer releases it later.
     /// </summary>
     public class CCVideoCS : IDisposable
@@ -153,7 +153,7 @@ namespace DrasaBex
         public CCAuxErrorCS.eErr init(byte deviceNr)
         {
             // deviceNr is forwarded without any range check here.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_init(m_pObject, deviceNr);
+            return CCVideoCS.Video_init(m_pObject, deviceNr);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr showVideo(bool show)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_showVideo(m_pObject, show);
+            return CCVideoCS.Video_showVideo(m_pObject, show);
         }
 
 
@@ -174,7 +174,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setDeInterlaceMode(DeInterlaceMode mode)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setDeInterlaceMode(m_pObject, mode);
+            return CCVideoCS.Video_setDeInterlaceMode(m_pObject, mode);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getDeInterlaceMode(out DeInterlaceMode mode)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getDeInterlaceMode(m_pObject, out mode);
+            return CCVideoCS.Video_getDeInterlaceMode(m_pObject, out mode);
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setMirroring(CCStatus mode)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setMirroring(m_pObject, mode);
+            return CCVideoCS.Video_setMirroring(m_pObject, mode);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getMirroring(out CCStatus mode)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getMirroring(m_pObject, out mode);
+            return CCVideoCS.Video_getMirroring(m_pObject, out mode);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setActiveChannel(VideoChannel channel)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setActiveChannel(m_pObject, channel);
+            return CCVideoCS.Video_setActiveChannel(m_pObject, channel);
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getActiveChannel(out VideoChannel channel)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getActiveChannel(m_pObject, out channel);
+            return CCVideoCS.Video_getActiveChannel(m_pObject, out channel);
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setColorKeys(byte rKey, byte gKey, byte bKey)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setColorKeys(m_pObject, rKey, gKey, bKey);
+            return CCVideoCS.Video_setColorKeys(m_pObject, rKey, gKey, bKey);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace DrasaBex
         {
             // color is dereferenced without a null check, so a null argument throws
             // NullReferenceException instead of returning an error code.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setColorKeys(m_pObject, color.color_key_red, color.color_key_green, color.color_key_blue);
+            return CCVideoCS.Video_setColorKeys(m_pObject, color.color_key_red, color.color_key_green, color.color_key_blue);
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace DrasaBex
             // color_key, even on failure. Check the result before trusting its fields.
             color = new color_key();
             byte rKey, gKey, bKey;
-            CCAuxErrorCS.eErr result = (CCAuxErrorCS.eErr)CCVideoCS.Video_getColorKeys(m_pObject, out rKey, out gKey, out bKey);
+            CCAuxErrorCS.eErr result = CCVideoCS.Video_getColorKeys(m_pObject, out rKey, out gKey, out bKey);
             color.color_key_blue = bKey;
             color.color_key_green = gKey;
             color.color_key_red = rKey;
@@ -278,7 +278,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getColorKeys(out byte rKey, out byte gKey, out byte bKey)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getColorKeys(m_pObject, out rKey, out gKey, out bKey);
+            return CCVideoCS.Video_getColorKeys(m_pObject, out rKey, out gKey, out bKey);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace DrasaBex
         {
             // videoArea is dereferenced without a null check, so null throws rather than returning
             // an error code.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setVideoArea(m_pObject, videoArea.top_left_x, videoArea.top_left_y, videoArea.bottom_right_x, videoArea.bottom_right_y);
+            return CCVideoCS.Video_setVideoArea(m_pObject, videoArea.top_left_x, videoArea.top_left_y, videoArea.bottom_right_x, videoArea.bottom_right_y);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setVideoArea(ushort topLeftX, ushort topLeftY, ushort bottomRightX, ushort bottomRightY)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setVideoArea(m_pObject, topLeftX, topLeftY, bottomRightX, bottomRightY);
+            return CCVideoCS.Video_setVideoArea(m_pObject, topLeftX, topLeftY, bottomRightX, bottomRightY);
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getRawImage(out ushort width, out ushort height, out float frameRate)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getRawImage(m_pObject, out width, out height, out frameRate);
+            return CCVideoCS.Video_getRawImage(m_pObject, out width, out height, out frameRate);
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getVideoStandard(out videoStandard standard)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getVideoStandard(m_pObject, out standard);
+            return CCVideoCS.Video_getVideoStandard(m_pObject, out standard);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace DrasaBex
             // video_area, even when the result is an error.
             videoArea = new video_area();
             ushort topLeftX, topLeftY, bottomRightX, bottomRightY;
-            CCAuxErrorCS.eErr result = (CCAuxErrorCS.eErr)CCVideoCS.Video_getVideoArea(m_pObject, out topLeftX, out topLeftY, out bottomRightX, out bottomRightY);
+            CCAuxErrorCS.eErr result = CCVideoCS.Video_getVideoArea(m_pObject, out topLeftX, out topLeftY, out bottomRightX, out bottomRightY);
             videoArea.top_left_x = topLeftX;
             videoArea.top_left_y = topLeftY;
             videoArea.bottom_right_x = bottomRightX;
@@ -365,7 +365,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getVideoArea(out ushort topLeftX, out ushort topLeftY, out ushort bottomRigthX, out ushort bottomRigthY)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getVideoArea(m_pObject, out topLeftX, out topLeftY, out bottomRigthX, out bottomRigthY);
+            return CCVideoCS.Video_getVideoArea(m_pObject, out topLeftX, out topLeftY, out bottomRigthX, out bottomRigthY);
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getStatus(out byte status)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getStatus(m_pObject, out status);
+            return CCVideoCS.Video_getStatus(m_pObject, out status);
         }
 
         /// <summary>
@@ -390,7 +390,7 @@ namespace DrasaBex
         {
             // Both values are forwarded unchecked. The 0.25..1 range in the summary is not
             // enforced here.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setScaling(m_pObject, x, y);
+            return CCVideoCS.Video_setScaling(m_pObject, x, y);
         }
 
 
@@ -402,7 +402,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getScaling(out float x, out float y)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getScaling(m_pObject, out x, out y);
+            return CCVideoCS.Video_getScaling(m_pObject, out x, out y);
         }
 
 
@@ -413,7 +413,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr activateSnapshot(bool activate)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_activateSnapshot(m_pObject, activate);
+            return CCVideoCS.Video_activateSnapshot(m_pObject, activate);
         }
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace DrasaBex
                 pathBytes[strBytes.Length] = 0;
                 Buffer.BlockCopy(strBytes, 0, pathBytes, 0, strBytes.Length);
                 // The byte array is pinned only while this call runs.
-                return (CCAuxErrorCS.eErr)CCVideoCS.Video_takeSnapshot(m_pObject, pathBytes, bInterlaced);
+                return CCVideoCS.Video_takeSnapshot(m_pObject, pathBytes, bInterlaced);
             }
             catch (Exception e)
             {
@@ -456,7 +456,7 @@ namespace DrasaBex
         {
             // This returns immediately without calling the native library; path and bInterlaced
             // are ignored.
-            return (CCAuxErrorCS.eErr)CCAuxErrorCS.eErr.NOT_SUPPORTED;
+            return CCAuxErrorCS.eErr.NOT_SUPPORTED;
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace DrasaBex
         public CCAuxErrorCS.eErr takeSnapshotRaw(IntPtr rawImgBuffer, UInt32 rawImgBufSize, bool bInterlaced)
         {
             // The caller allocates and frees rawImgBuffer. Nothing in this wrapper releases it.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_takeSnapshotRaw(m_pObject, rawImgBuffer, rawImgBufSize, bInterlaced);
+            return CCVideoCS.Video_takeSnapshotRaw(m_pObject, rawImgBuffer, rawImgBufSize, bInterlaced);
         }
 
         /// <summary>
@@ -488,7 +488,7 @@ namespace DrasaBex
             IntPtr bitmapBuffer = new IntPtr();
             // bitmapBuffer is treated as native-owned memory and is given back through
             // Video_freeBmpBuffer below.
-            CCAuxErrorCS.eErr ret = (CCAuxErrorCS.eErr)CCVideoCS.Video_takeSnapshotBmp(m_pObject, out bitmapBuffer, out bmpBufSize, bInterlaced, bNTSCFormat);
+            CCAuxErrorCS.eErr ret = CCVideoCS.Video_takeSnapshotBmp(m_pObject, out bitmapBuffer, out bmpBufSize, bInterlaced, bNTSCFormat);
             // When the native result is anything other than NO_ERR, nothing is copied and nothing
             // is freed here.
             if (ret == CCAuxErrorCS.eErr.NO_ERR)
@@ -533,7 +533,7 @@ namespace DrasaBex
             IntPtr bitmapBuffer = new IntPtr();
             // This follows the same ownership pattern as takeSnapshotBmp. rawImgBuffer is only
             // read through the pointer and stays the caller's to free.
-            CCAuxErrorCS.eErr ret = (CCAuxErrorCS.eErr)CCVideoCS.Video_createBitmap(m_pObject, out bitmapBuffer, out bmpBufSize, rawImgBuffer, rawImgBufSize, bInterlaced, bNTSCFormat);
+            CCAuxErrorCS.eErr ret = CCVideoCS.Video_createBitmap(m_pObject, out bitmapBuffer, out bmpBufSize, rawImgBuffer, rawImgBufSize, bInterlaced, bNTSCFormat);
             if (ret == CCAuxErrorCS.eErr.NO_ERR)
             {
                 try
@@ -563,7 +563,7 @@ namespace DrasaBex
         {
             // takeSnapshotBmp and createBitmap already free their native buffers before returning,
             // so their byte[] results never need this call.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_freeBmpBuffer(m_pObject, bmpBuffer);
+            return CCVideoCS.Video_freeBmpBuffer(m_pObject, bmpBuffer);
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr minimize()
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_minimize(m_pObject);
+            return CCVideoCS.Video_minimize(m_pObject);
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr restore()
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_restore(m_pObject);
+            return CCVideoCS.Video_restore(m_pObject);
         }
 
         /// <summary>
@@ -594,7 +594,7 @@ namespace DrasaBex
         {
             // The register number and value are written as given, with no validation in this
             // wrapper.
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setDecoderReg(m_pObject, decoderRegister, registerValue);
+            return CCVideoCS.Video_setDecoderReg(m_pObject, decoderRegister, registerValue);
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getDecoderReg(byte decoderRegister, out byte registerValue)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getDecoderReg(m_pObject, decoderRegister, out registerValue);
+            return CCVideoCS.Video_getDecoderReg(m_pObject, decoderRegister, out registerValue);
         }
 
         /// <summary>
@@ -618,7 +618,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr setCropping(byte top, byte left, byte bottom, byte right)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_setCropping(m_pObject, top, left, bottom, right);
+            return CCVideoCS.Video_setCropping(m_pObject, top, left, bottom, right);
         }
 
         /// <summary>
@@ -631,7 +631,7 @@ namespace DrasaBex
         /// <returns>The status of the call</returns>
         public CCAuxErrorCS.eErr getCropping(out byte top, out byte left, out byte bottom, out byte right)
         {
-            return (CCAuxErrorCS.eErr)CCVideoCS.Video_getCropping(m_pObject, out top, out left, out bottom, out right);
+            return CCVideoCS.Video_getCropping(m_pObject, out top, out left, out bottom, out right);
         }
 
 
